@@ -123,9 +123,9 @@ public static class Scenes
         GameObject slow = StepPrefab("Slow Step", "Untagged", true);
         return new List<Level>
         {
-            Level("Level 1", new Color(0.2f, 0.6f, 0.9f), (0, round), (0, round), (0.6f, round), (-0.4f, round)),
-            Level("Level 2", new Color(0.9f, 0.5f, 0.2f), (0.2f, round), (-0.5f, triangle), (0.5f, slow), (0, round)),
-            Level("Level 3", new Color(0.5f, 0.8f, 0.3f), (-0.3f, round), (0.4f, round), (-0.4f, round), (0.2f, round)),
+            Level("Level 1", new Color(0.2f, 0.6f, 0.9f), (0, round), (0, round), (0.3f, round), (-0.1f, round)),
+            Level("Level 2", new Color(0.9f, 0.5f, 0.2f), (0.2f, round), (-0.1f, triangle), (0.25f, slow), (0, round)),
+            Level("Level 3", new Color(0.5f, 0.8f, 0.3f), (-0.2f, round), (0.1f, round), (-0.2f, round), (0.1f, round)),
         };
     }
 

@@ -93,6 +93,8 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             Gizmos.drawn.Clear();
             Time.timeScale = AudioListener.volume = 1;
+            clock = fixedClock = 0;
+            Physics2D.touching.Clear();
             pending = null;
             quitting = tapPending = false;
         }

@@ -41,7 +41,7 @@ namespace UnityEngine
     {
         const int ignoreRaycastLayer = 2;
         public static Vector2 gravity = new Vector2(0, -9.81f);
-        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+        internal static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         /// <summary>The nearest collider that the ray enters from outside; no hit leaves the default.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)

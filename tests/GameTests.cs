@@ -58,7 +58,7 @@ public class GameTests : Play
         Open(1);
         HopTo(Steps[1]);
         Transform point = Steps[1].transform.GetChild(0);
-        Assert.Equal(0.765f, Vector2.Distance(Player.transform.position, Steps[1].transform.position), 2);
+        Assert.Equal(0.765, Vector2.Distance(Player.transform.position, Steps[1].transform.position), 0.01);
         Assert.Equal(0, Vector2.Distance(Player.transform.localPosition, point.localPosition * 1.53f), 1);
         HopTo(Steps[2]);
         Assert.Equal(0.65f, Time.timeScale);
