@@ -82,12 +82,13 @@ public class LevelController : MonoBehaviour
             levelText.text = (gameStatus.GetCurrentLevelIndex() + 1).ToString() + "/" + levels.Count.ToString();
             FBController.LevelReached(gameStatus.GetCurrentLevelIndex() + 1);
         }
-        // Steps 0 and 1 re-arm the flag, and step 2 onward spawns the next level once per level.
+        // Steps 0 and 1 re-arm the flag, and step 2 onward spawns the next level once per level,
+        // while there is a next level.
         if(playerStepIndex == 0 || playerStepIndex == 1)
         {
             nextLevelProgressCheck = false;
         }
-        if(playerStepIndex >= 2 && nextLevelProgressCheck == false)
+        if(playerStepIndex >= 2 && nextLevelProgressCheck == false && gameStatus.GetCurrentLevelIndex() + 1 < levels.Count)
         {
             nextLevelProgressCheck = true;
             SpawnStep(gameStatus.GetCurrentLevelIndex() + 1);

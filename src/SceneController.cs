@@ -27,7 +27,7 @@ public class SceneController : MonoBehaviour {
     void Start()
     {
         //defines current scene number
-        int currentSceneIndex = SceneManager.GetActiveScene().buildIndex;
+        currentSceneIndex = SceneManager.GetActiveScene().buildIndex;
 
         //reference for gamestatus class
         gameStatus = FindObjectOfType<GameStatus>();

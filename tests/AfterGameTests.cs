@@ -79,4 +79,13 @@ public class AfterGameTests : Play
         data = status.Load();
         Assert.Equal((0, 0f, 50f, 1), (data.currentLevelIndex, data.score, data.bestScore, PlayerPrefs.GetInt("attempt")));
     }
+
+    [Fact]
+    public void LoadNextSceneOpensTheSceneAfterTheActiveOne()
+    {
+        Open(2);
+        Find<SceneController>().LoadNextScene();
+        Engine.Frame();
+        Assert.Equal("Win Scene", Scene);
+    }
 }

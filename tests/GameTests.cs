@@ -105,6 +105,19 @@ public class GameTests : Play
     }
 
     [Fact]
+    public void TheLastLevelShowsPerfectAndItsLastStepWins()
+    {
+        PlayerPrefs.SetInt("currentLevelIndex", 2);
+        Open(1);
+        Assert.Equal("PERFECT", Text("Level Sign"));
+        HopTo(Steps[1]);
+        HopTo(Steps[2]);
+        Assert.Equal("", errors.ToString());
+        HopTo(Steps[3]);
+        Assert.Equal("Win Scene", Scene);
+    }
+
+    [Fact]
     public void ScoreCountsWhilePlayingAndPauseStopsIt()
     {
         Open(1);
