@@ -49,7 +49,7 @@ public class Player : MonoBehaviour
     //leaves the step along the aim line, from the step's centre through the player
     void Jump()
     {
-        Vector2 aim = (transform.position - transform.parent.position);
+        Vector2 aim = transform.position - transform.parent.position;
         transform.parent = null;
         parentOfPlayer.GetComponentInChildren<Step>().OnPlayerExitFadeIn();
 

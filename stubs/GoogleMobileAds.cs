@@ -17,11 +17,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public class InterstitialAd
     {
@@ -50,7 +46,7 @@ namespace GoogleMobileAds.Api
         {
             Console.WriteLine($"Ads: rewarded video {adUnitId} shown and watched to the end");
             adUnitId = null;
-            OnAdRewarded?.Invoke(this, new Reward { Type = "continue", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 
