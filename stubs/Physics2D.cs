@@ -81,8 +81,8 @@ namespace UnityEngine
             touching = now;
             foreach ((Collider2D a, Collider2D b) in entered)
             {
-                if (a && b) Engine.Send(a.gameObject, "OnTriggerEnter2D", b);
-                if (a && b) Engine.Send(b.gameObject, "OnTriggerEnter2D", a);
+                Engine.Send(a.gameObject, "OnTriggerEnter2D", b);
+                Engine.Send(b.gameObject, "OnTriggerEnter2D", a);
             }
         }
 
