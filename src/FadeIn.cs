@@ -8,7 +8,7 @@ public class FadeIn : MonoBehaviour
     /// The three-argument Color starts with alpha 1; Update lowers it by deltaTime/fadeInTime,
     /// reaching about 0 at fadeInTime.
     /// </summary>
-    Color panelColor = new Color(9, 156, 204);
+    Color panelColor = new Color(9 / 255f, 156 / 255f, 204 / 255f);
     // Use this for initialization
     void Start ()
     {

@@ -248,7 +248,7 @@ public class LevelController : MonoBehaviour
         Camera gameCamera = Camera.main;
         camXMin = gameCamera.ViewportToWorldPoint(new Vector3(0, 0, 0)).x + padding;
         camXMax = gameCamera.ViewportToWorldPoint(new Vector3(1, 0, 0)).x - padding;
-        camYMin = gameCamera.ViewportToWorldPoint(new Vector3(1, 0, 0)).x;
+        camYMin = gameCamera.ViewportToWorldPoint(new Vector3(1, 0, 0)).y;
     }
 
 

@@ -21,8 +21,8 @@ public class PlayerPointer : MonoBehaviour {
     }
 	
 	/// <summary>
-	/// The ray starts below the parent by the sprite's width. With no hit, hit2D.point is the zero
-	/// vector, and the line's end goes there.
+	/// The ray starts below the parent by the sprite's width. With no hit, the line's end goes out
+	/// along the direction.
 	/// </summary>
 	void Update ()
     {
@@ -41,7 +41,7 @@ public class PlayerPointer : MonoBehaviour {
         lineRenderer.SetPosition(0, positionBegin);
 
         //sets the point of the line the second position of which is the where the ray hit the collider of some object
-        lineRenderer.SetPosition(1, hit2D.point);
+        lineRenderer.SetPosition(1, hit2D.collider != null ? hit2D.point : positionBegin + direction);
 
         //colors every object in way of ray to black as a part of the pointer picture
         if (hit2D.collider != null)

@@ -15,6 +15,7 @@ public class GameTests : Play
         Assert.Same(Steps[0].transform, Player.transform.parent);
         Assert.Equal(3, Steps[0].ReturnStepValue());
         Assert.True(Steps.All(s => s.transform.position.y < 0));
+        Assert.Equal(-6, Named("Level Band(Clone)").transform.position.y, 2);
     }
 
     [Fact]
