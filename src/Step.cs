@@ -44,7 +44,7 @@ public class Step : MonoBehaviour {
 
         player = FindObjectOfType<Player>();
 
-        colors[0] = new Color32(3, 47, 160, 255); ;
+        colors[0] = new Color32(3, 47, 160, 255);
         colors[1] = new Color32(252, 3, 5, 255);
         colors[2] = Color.yellow;
         colors[3] = Color.white;
@@ -106,7 +106,7 @@ public class Step : MonoBehaviour {
             // second each half-turn takes 3 seconds and costs one health.
             direction = -1;
 
-            GameObject instance = Instantiate(scoreAnimPref) as GameObject;
+            GameObject instance = Instantiate(scoreAnimPref);
 
             instance.transform.GetChild(0).GetComponent<TextMeshPro>().color = colors[UnityEngine.Random.Range(0, colors.Length)];
 
@@ -126,7 +126,7 @@ public class Step : MonoBehaviour {
         if (angle <= 0f && stepPlayer && direction == -1){
             direction = 1;
 
-            GameObject instance = Instantiate(scoreAnimPref) as GameObject;
+            GameObject instance = Instantiate(scoreAnimPref);
 
             instance.transform.GetChild(0).GetComponent<TextMeshPro>().color = colors[UnityEngine.Random.Range(0, colors.Length)];
 
@@ -267,7 +267,7 @@ public class Step : MonoBehaviour {
             }
 
 
-            GameObject instance = Instantiate(scoreIncAnimPref) as GameObject;
+            GameObject instance = Instantiate(scoreIncAnimPref);
 
             // Shows the step's value at the moment the player enters.
             instance.transform.GetChild(0).GetComponent<TextMeshPro>().text = "+" + stepValue.ToString();
