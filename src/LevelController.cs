@@ -117,18 +117,18 @@ public class LevelController : MonoBehaviour
             // step 1 and player 0.5 give camXMax 1.5.
             padding = stepSizeX + playerSizeX;
             SetupBounderies(padding);
-            float horizonPos = levels[currentLevelIndex].steps[i].horizontalPos;
+            float horizontalPos = levels[currentLevelIndex].steps[i].horizontalPos;
             float stepSpeed = levels[currentLevelIndex].steps[i].speed;
             int stepValue = levels[currentLevelIndex].steps[i].stepValue;
-            float minDistance = levels[currentLevelIndex].steps[i].maxDistance;
-            float maxDistance = levels[currentLevelIndex].steps[i].minDistance;
+            float maxDistance = levels[currentLevelIndex].steps[i].maxDistance;
+            float minDistance = levels[currentLevelIndex].steps[i].minDistance;
 
             // Settings are written onto the prefab before Instantiate so the clone carries them.
             // Entries that fail these checks keep whatever the prefab last held, possibly from an
             // earlier step.
-            if (horizonPos >= -1 && horizonPos <= 1)
+            if (horizontalPos >= -1 && horizontalPos <= 1)
             {
-                step.GetComponentInChildren<Step>().SetHorizontalPos(horizonPos);
+                step.GetComponentInChildren<Step>().SetHorizontalPos(horizontalPos);
             }
             if (stepSpeed >= Mathf.Epsilon)
             {
@@ -138,46 +138,46 @@ public class LevelController : MonoBehaviour
             {
                 step.GetComponentInChildren<Step>().SetStepValue(stepValue);
             }
-            if(minDistance >= Mathf.Epsilon)
-            {
-                step.GetComponentInChildren<Step>().SetMaxDistanceToStep(minDistance);
-            }
             if(maxDistance >= Mathf.Epsilon)
             {
-                step.GetComponentInChildren<Step>().SetMinDistanceToStep(maxDistance);
+                step.GetComponentInChildren<Step>().SetMaxDistanceToStep(maxDistance);
+            }
+            if(minDistance >= Mathf.Epsilon)
+            {
+                step.GetComponentInChildren<Step>().SetMinDistanceToStep(minDistance);
             }
             float randPosY = Random.Range(indexPosY - step.GetComponentInChildren<Step>().ReturnMinDistance(), indexPosY - step.GetComponentInChildren<Step>().ReturnMaxDistance());
             // With the numbers above, horizontalPos 1 gives x = 1.5 + 1.5/2.7 ≈ 2.06.
             stepPosX = step.GetComponentInChildren<Step>().ReturnHorizontalPos() * (camXMax + (padding / 2.7f));
             Vector2 stepPos = new Vector2(stepPosX, randPosY);
-            GameObject ter = Instantiate(step, stepPos, transform.rotation);
+            GameObject spawnedStep = Instantiate(step, stepPos, transform.rotation);
             // Only the first step ever spawned holds the player. It takes the stored health if
             // positive, otherwise the player's, and hides its label.
-            if (ter && gameReady == false)
+            if (spawnedStep && gameReady == false)
             {
-                ter.transform.GetChild(0).rotation = Quaternion.Euler(0, 0, -270);
+                spawnedStep.transform.GetChild(0).rotation = Quaternion.Euler(0, 0, -270);
                 if(PlayerPrefs.GetInt("playerHealth") > 0)
                 {
-                    ter.GetComponentInChildren<Step>().SetStepValue(PlayerPrefs.GetInt("playerHealth"));
+                    spawnedStep.GetComponentInChildren<Step>().SetStepValue(PlayerPrefs.GetInt("playerHealth"));
                 }
                 else
                 {
-                    ter.GetComponentInChildren<Step>().SetStepValue(player.GetPlayerHealth());
+                    spawnedStep.GetComponentInChildren<Step>().SetStepValue(player.GetPlayerHealth());
                 }
-                player.SetParentOfPlayer(ter);
-                ter.GetComponentInChildren<TMP_Text>().enabled = false;
-                player.transform.parent = ter.transform.GetChild(0).transform;
+                player.SetParentOfPlayer(spawnedStep);
+                spawnedStep.GetComponentInChildren<TMP_Text>().enabled = false;
+                player.transform.parent = spawnedStep.transform.GetChild(0);
                 // Sits the player on top of the step: step 1 and player 0.5 give 0.5 + 0.26 ≈ 0.76
                 // in the child's local space.
                 player.transform.localPosition = new Vector2(0, ((stepSizeX / 2)) + (playerSizeX / 1.9f));
                 player.SetGhostMoveAnimColor();
                 gameReady = true;
             }
-            if(ter)
+            if(spawnedStep)
             {
-                ter.GetComponentInChildren<Step>().SetStepIndexInList(i);
+                spawnedStep.GetComponentInChildren<Step>().SetStepIndexInList(i);
                 // The next step's random gap is measured from one padding below this step.
-                indexPosY = ter.transform.position.y - padding;
+                indexPosY = spawnedStep.transform.position.y - padding;
                 // Raw camera edges, so the background spans the full view width.
                 SetupBounderies(0);
 
@@ -189,11 +189,11 @@ public class LevelController : MonoBehaviour
                 {
                     if(i == 0)
                     {
-                        yTop = ter.transform.position.y;
+                        yTop = spawnedStep.transform.position.y;
                     }
                     if(i == levels[currentLevelIndex].steps.Count - 1)
                     {
-                        yBottom = ter.transform.position.y;
+                        yBottom = spawnedStep.transform.position.y;
                         GameObject background = Instantiate(bg, new Vector2(0, camYMin), transform.rotation);
                         background.transform.SetParent(groundParent.transform, false);
                         background.GetComponent<SpriteRenderer>().color = levels[currentLevelIndex].color;
@@ -213,7 +213,7 @@ public class LevelController : MonoBehaviour
                     }
                     if(i == levels[currentLevelIndex].steps.Count - 1)
                     {
-                        yBottom = ter.transform.position.y;
+                        yBottom = spawnedStep.transform.position.y;
                         GameObject background = Instantiate(bg, new Vector2(0, yTop), transform.rotation);
                         background.transform.SetParent(groundParent.transform, false);
                         background.GetComponent<SpriteRenderer>().color = levels[currentLevelIndex].color;
@@ -230,7 +230,7 @@ public class LevelController : MonoBehaviour
                     }
                     if (i == levels[currentLevelIndex].steps.Count - 1)
                     {
-                        yBottom = ter.transform.position.y;
+                        yBottom = spawnedStep.transform.position.y;
                         GameObject background = Instantiate(bg, new Vector2(0, yTop), transform.rotation);
                         background.transform.SetParent(groundParent.transform, false);
                         background.GetComponent<SpriteRenderer>().color = levels[currentLevelIndex].color;
