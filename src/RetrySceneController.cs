@@ -38,7 +38,7 @@ public class RetrySceneController : MonoBehaviour {
             currentAmount -= speed * Time.deltaTime;
 
             //every second current seconds are changed to the text
-            progressText.text = (((int)currentAmount)).ToString();
+            progressText.text = ((int)currentAmount).ToString();
         }
 
         // Example: 4.5 seconds left gives 4.5 / 9 = 0.5, a half-filled bar.
